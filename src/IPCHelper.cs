@@ -51,13 +51,15 @@ namespace koala
             var processStartInfo = new ProcessStartInfo(processPath, processArgs);
             if (isSilent)
             {
-                // CreateNoWindow only takes effect when UseShellExecute is false. The default here
-                // is shell execute, so this flag may have no effect.
+                // CreateNoWindow only takes effect when UseShellExecute is false.
+                processStartInfo.UseShellExecute = false;
                 processStartInfo.CreateNoWindow = true;
             }
-            var process = new Process { StartInfo = processStartInfo };
-            // The Process object is never disposed or awaited; the child keeps running on its own.
-            process.Start();
+            using (var process = new Process { StartInfo = processStartInfo })
+            {
+                // Disposing releases only the handle; the child is not awaited and keeps running on its own.
+                process.Start();
+            }
         }
 
         /// <summary>
@@ -81,27 +83,29 @@ namespace koala
             // Redirecting output requires UseShellExecute to be false, otherwise Start throws.
             processStartInfo.UseShellExecute = false;
             
-            var process = new Process { StartInfo = processStartInfo };
-            // Data arrives one line at a time without its newline, so lines are joined together.
-            // Data is null at end of stream, which appends nothing.
-            process.OutputDataReceived += (sender, args) => outputBuilder.Append(args.Data);
-            process.ErrorDataReceived += (sender, args) => errorBuilder.Append(args.Data);
-            
-            process.Start();
-            // Both streams are read asynchronously so that a full stderr pipe cannot block the
-            // child while stdout is being read.
-            process.BeginOutputReadLine();
-            process.BeginErrorReadLine();
-            // WaitForExit() with no timeout also waits for the async readers to reach end of
-            // stream, so both builders are complete afterwards.
-            process.WaitForExit();
-
-            return new ProcessOutput
+            using (var process = new Process { StartInfo = processStartInfo })
             {
-                ExitCode = process.ExitCode,
-                StandardOutput = outputBuilder.ToString(),
-                StandardError = errorBuilder.ToString()
-            };
+                // Data arrives one line at a time without its newline, so lines are joined together.
+                // Data is null at end of stream, which appends nothing.
+                process.OutputDataReceived += (sender, args) => outputBuilder.Append(args.Data);
+                process.ErrorDataReceived += (sender, args) => errorBuilder.Append(args.Data);
+            
+                process.Start();
+                // Both streams are read asynchronously so that a full stderr pipe cannot block the
+                // child while stdout is being read.
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
+                // WaitForExit() with no timeout also waits for the async readers to reach end of
+                // stream, so both builders are complete afterwards.
+                process.WaitForExit();
+
+                return new ProcessOutput
+                {
+                    ExitCode = process.ExitCode,
+                    StandardOutput = outputBuilder.ToString(),
+                    StandardError = errorBuilder.ToString()
+                };
+            }
         }
 
         /// <summary>
@@ -303,6 +307,7 @@ namespace koala
             catch (CommunicationException)
             {
                 // quitely consume communication exceptions...
+                _runFactory.Abort();
             }
             // Cleared even when Close failed, so the next Get call builds a new factory.
             _runFactory = null;
@@ -324,6 +329,7 @@ namespace koala
             catch (CommunicationException)
             {
                 // quitely consume communication exceptions...
+                _queryStateFactory.Abort();
             }
             // Cleared even when Close failed, so the next Get call builds a new factory.
             _queryStateFactory = null;
