@@ -20,7 +20,7 @@ namespace koala
     /// </summary>
     internal class IPCHelper : IIpcHelper
     {
-        private const String NamedPipeChannelName = "net.pipe://localhost/CuiKoalaPipe";
+        private const String CuiChannelName = "net.pipe://localhost/CuiKoalaPipe";
         private const String QueryStateChannelName = "net.pipe://localhost/ServiceStateKoalaPipe";
         private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         private ChannelFactory<IKoalaRunCommand> _runFactory;
@@ -244,16 +244,16 @@ namespace koala
         /// <summary>
         /// This method is responsible for creating a named pipe connection with the target channelName.
         /// </summary>
-        /// <param name="argument">In-out reference to the old connection in case the caller is reconnecting.</param>
+        /// <param name="factory">In-out reference to the old connection in case the caller is reconnecting.</param>
         /// <param name="channelName">URI to initiate connection with.</param>
         /// <returns>A Client channel.</returns>
-        private T CreateChannel<T>(ref ChannelFactory<T> argument, string channelName)
+        private T CreateChannel<T>(ref ChannelFactory<T> factory, string channelName)
         {
             // If a channel already exists, use it.
-            if (argument != null)
+            if (factory != null)
             {
                 // Reuses the cached factory; each call still returns a new channel proxy.
-                return argument.CreateChannel();
+                return factory.CreateChannel();
             }
             // Otherwise, create a new channel.
             var netNamedPipeBinding = new NetNamedPipeBinding();
@@ -263,8 +263,8 @@ namespace koala
             netNamedPipeBinding.ReceiveTimeout = _wcfChannelTimeout;
             // The factory is stored through ref so that later calls, and the Close methods, use
             // the same one.
-            argument = new ChannelFactory<T>(netNamedPipeBinding, new EndpointAddress(channelName));
-            return argument.CreateChannel();
+            factory = new ChannelFactory<T>(netNamedPipeBinding, new EndpointAddress(channelName));
+            return factory.CreateChannel();
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace koala
         /// <returns>A connection.</returns>
         public IKoalaRunCommand GetCuiConnection()
         {
-            return CreateChannel(ref _runFactory, NamedPipeChannelName);
+            return CreateChannel(ref _runFactory, CuiChannelName);
         }
 
         /// <summary>
