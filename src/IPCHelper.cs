@@ -36,8 +36,7 @@ namespace koala
         {
             // Returns null when the key does not exist; the cast throws if the value is stored as
             // a non-string type such as a DWORD.
-            var keyValue = (String)Registry.GetValue(keyName, valueName, null);
-            return keyValue;
+            return (String)Registry.GetValue(keyName, valueName, null);
         }
 
         /// <summary>
@@ -193,10 +192,10 @@ namespace koala
                 case FileType.Directory:
                     // Lists only the immediate children, not subfolders. A missing folder throws
                     // DirectoryNotFoundException.
-                    return directoryInfo.GetDirectories().ToList().Select(x => x.FullName).ToList();
+                    return directoryInfo.GetDirectories().Select(x => x.FullName).ToList();
                 default:
                     // Any filter other than Directory lists files.
-                    return directoryInfo.GetFiles().ToList().Select(x => x.FullName).ToList();
+                    return directoryInfo.GetFiles().Select(x => x.FullName).ToList();
             }
         }
 
@@ -211,8 +210,7 @@ namespace koala
             // Whole seconds since the Unix epoch, rounded toward zero. For example, a write at
             // 1970-01-02 00:00:30 UTC gives 86430. A missing file gives a year-1601 time, which
             // makes the result negative.
-            var timestamp = (Int64)(fileInfo.LastWriteTimeUtc - UnixEpoch).TotalSeconds;
-            return timestamp;
+            return (Int64)(fileInfo.LastWriteTimeUtc - UnixEpoch).TotalSeconds;
         }
 
         /// <summary>
@@ -223,8 +221,7 @@ namespace koala
         public Int64 GetCreatedTimestamp(String filePath)
         {
             var fileInfo = new FileInfo(filePath);
-            var timestamp = (Int64)(fileInfo.CreationTimeUtc - UnixEpoch).TotalSeconds;
-            return timestamp;
+            return (Int64)(fileInfo.CreationTimeUtc - UnixEpoch).TotalSeconds;
         }
 
         /// <summary>
@@ -237,8 +234,7 @@ namespace koala
             var programData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             // For example, with ProgramData at C:\ProgramData and build 42, this gives
             // C:\ProgramData\MelvaTo\42\cache. Nothing is created on disk.
-            var result = programData + @"\PCDr\" + buildId + @"\cache";
-            return result;
+            return programData + @"\PCDr\" + buildId + @"\cache";
         }
         
         /// <summary>

@@ -37,7 +37,7 @@ namespace koala
             {
                 // The filtered array is kept in args, so the error report and the debug echo show
                 // only the forwarded arguments.
-                args = args.ToList().Where(x => x != DebugMode).ToArray();
+                args = args.Where(x => x != DebugMode).ToArray();
                 var subscriber = new CommandLineSubscriber();
                 var publisher = new CuiPublisher(new IPCHelper());
                 KoalaController.Run(args, subscriber, publisher);
@@ -45,7 +45,7 @@ namespace koala
             catch (Exception exception)
             {
                 // Fire-hose exceptional situations
-                var argsElement = new KeyValueInnerXmlElement("args", "Arguments passed to KOALA.", args.ToList().Intersperse(" ").Concat());
+                var argsElement = new KeyValueInnerXmlElement("args", "Arguments passed to KOALA.", args.Intersperse(" ").Concat());
                 // Escaped because the exception text is placed inside XML and may contain angle
                 // brackets or ampersands.
                 var exceptionElement = new KeyValueInnerXmlElement("exception", "The exception that occurred.", SecurityElement.Escape(exception.ToString()));
@@ -64,7 +64,7 @@ namespace koala
             Console.WriteLine();
             Console.WriteLine();
             Console.WriteLine("DEBUG MODE - Invocation args:");
-            Console.WriteLine(args.ToList().Intersperse(" ").Concat());
+            Console.WriteLine(args.Intersperse(" ").Concat());
             Console.WriteLine("DEBUG MODE - Press <ENTER> to exit");
             // Waits for Enter so the console window stays open long enough to read the output.
             Console.ReadLine();
